@@ -1,0 +1,61 @@
+using Core.ESServices.Shared;
+using Core.Helpers.General;
+ using Core.Helpers.SystemServices;
+using Core.Db.Models;
+using System.Threading.Tasks;
+
+namespace ItemMassUpdateToESService
+{
+    /// <summary>
+    /// Starts two pools of queue subscribers, one for item mass updates and one for custom-form
+    /// updates, and reports that the service is alive.
+    /// </summary>
+    public class ItemMassUpdateMainEntry
+    {
+        private readonly IAppSettings appSettings;
+        private readonly IDependencyInjectionFactory dependencyInjectionFactory;
+        private readonly ISystemServicesHelper systemServicesHelper;
+        private IServiceMainEntry itemMassUpdateWorker;
+        private IServiceMainEntry itemMassUpdateCustomFieldsWorker;
+
+        public ItemMassUpdateMainEntry(IAppSettings appSettings, 
+                                       IDependencyInjectionFactory dependencyInjectionFactory,
+                                       ISystemServicesHelper systemServicesHelper)
+        {
+            this.appSettings = appSettings;
+            this.dependencyInjectionFactory = dependencyInjectionFactory;
+            this.systemServicesHelper = systemServicesHelper;
+        }
+
+        public void Start()
+        {
+            // The one-second delay moves startup off the caller's thread; any exception in DoStart
+            // ends up in an unobserved task instead of reaching Start.
+            Task.Delay(1000).ContinueWith(task => DoStart());
+        }
+
+        public void DoStart()
+        {
+            // Each worker is resolved as its own transient instance, so the two pools do not share
+            // any subscriber state.
+            itemMassUpdateWorker = dependencyInjectionFactory.GetService<IServiceMainEntry>();
+            // The factory delegate gives every subscriber a new reader. That matters because the
+            // reader keeps per-message state.
+            itemMassUpdateWorker.Start(appSettings.NumberOfMassUpdateSubscribers, () => dependencyInjectionFactory.GetService<IItemMassUpdateQueueReader>(),
+                                appSettings.RabbitMqItemMassUpdateQueue, appSettings.RabbitMqItemMassUpdateFailExchange);
+
+            itemMassUpdateCustomFieldsWorker = dependencyInjectionFactory.GetService<IServiceMainEntry>();
+            itemMassUpdateCustomFieldsWorker.Start(appSettings.NumberOfMassUpdateFormSubscribers, () => dependencyInjectionFactory.GetService<IItemMassUpdateCustomFormQueueReader>(),
+                                appSettings.RabbitMqMassUpdateFormQueue, appSettings.RabbitMqMassUpdateFormFailExchange);
+
+            systemServicesHelper.SetupLastResponseTimeUpdater(SystemServiceName.ItemMassUpdateService);
+        }
+
+        public void Stop()
+        {
+            // The null checks cover Stop being called before the delayed DoStart has run.
+            itemMassUpdateWorker?.Stop();
+            itemMassUpdateCustomFieldsWorker?.Stop();
+        }
+    }
+}
