@@ -19,6 +19,64 @@ using Core.Db.Mongo;
 namespace ItemMassUpdateToESService
 {
     /// <summary>
+    /// Consumes item mass-update messages, writes each item's changed fields to the search index
+    /// and queues one workflow edit event per message.
+    /// </summary>
+    public class ItemMassUpdateQueueReader : QueueReader<ItemMassUpdateRequest>, IItemMassUpdateQueueReader
+    {
+        private readonly IEsUpdateHelper<ItemViewModelES> itemEs;
+        private readonly ILogger<IQueueReader> logger;
+        private readonly IWorkflowQueueWriter workflowQueueWriter;
+
+        public ItemMassUpdateQueueReader(
+            IServiceAppSettings serviceAppSettings,
+            IJsonConverter jsonConverter,
+            IEsUpdateHelper<ItemViewModelES> itemEs,
+            ILogger<IQueueReader> logger,
+            IWorkflowQueueWriter workflowQueueWriter)
+            : base(serviceAppSettings, jsonConverter, logger)
+        {
+            this.itemEs = itemEs;
+            this.logger = logger;
+            this.workflowQueueWriter = workflowQueueWriter;
+        }
+
+        protected override async Task Execute(ItemMassUpdateRequest data)
+        {
+            var sw = Stopwatch.StartNew();
+            var itemIds = new List<long>();
+            var updates = new List<Task>();
+            foreach (var itemString in data.UpdatedItems)
+            {
+                // "_id" must be an Int64, otherwise AsInt64 throws and the whole message fails.
+                var itemBson = BsonDocument.Parse(itemString);
+                var itemId = itemBson["_id"].AsInt64;
+                // Every other field of the updated item replaces the indexed one.
+                var changedFields = itemBson.ToDictionary();
+                changedFields.Remove("_id");
+                updates.Add(itemEs.UpdatePartialDocAsync(itemId, changedFields));
+                itemIds.Add(itemId);
+            }
+
+            // If one index update fails, the workflow event is never queued for the batch.
+            await Task.WhenAll(updates);
+
+            workflowQueueWriter.QueueWorkflowRequest(new WorkflowRequest
+            {
+                UserId = data.UserId,
+                OrganizationId = data.OrganizationId,
+                Action = WorkflowActionEnum.Edit,
+                ModelType = WorkflowTypeEnum.Item,
+                EntityIds = itemIds.ToArray(),
+                OfficeId = data.OfficeId
+            });
+
+            sw.Stop();
+            logger.LogInformation($"Mass Update - Completed {data.UpdatedItems.Count} items in {sw.ElapsedMilliseconds}ms");
+        }
+    }
+
+    /// <summary>
     /// Consumes custom-form mass-update messages, writes the changed form data to the search index
     /// and queues one workflow edit event per message.
     /// </summary>

@@ -1,0 +1,7 @@
+namespace Core.Db.ElasticSearch
+{
+    public class ItemViewModelES { }
+    public class CaseViewModelES { }
+    public class PersonViewModelES { }
+    public class NoteViewModelES { }
+}

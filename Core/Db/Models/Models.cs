@@ -1,0 +1,5 @@
+namespace Core.Db.Models
+{
+    public class ItemViewModel { }
+    public class ItemHistoryMongo { }
+}

@@ -1,0 +1,7 @@
+namespace Core.Db.Models
+{
+    public enum WorkflowActionEnum
+    {
+        Edit
+    }
+}

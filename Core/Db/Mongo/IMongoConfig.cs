@@ -1,0 +1,4 @@
+namespace Core.Db.Mongo
+{
+    public interface IMongoConfig { }
+}

@@ -1,0 +1,7 @@
+namespace Core.ESServices.Shared
+{
+    public interface IServiceAppSettings
+    {
+        string ServiceName { get; }
+    }
+}

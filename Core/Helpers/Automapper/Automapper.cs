@@ -1,0 +1,5 @@
+namespace Core.Helpers.Automapper
+{
+    public class AutomapperProfileMongo : AutoMapper.Profile { }
+    public class AutoMapperProfileEs : AutoMapper.Profile { }
+}

@@ -1,0 +1,5 @@
+namespace Core.Helpers.ElasticSearch
+{
+    public interface IDataCachItemEs { }
+    public class DataCachItemEs : IDataCachItemEs { }
+}

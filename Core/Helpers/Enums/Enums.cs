@@ -1,0 +1,5 @@
+namespace Core.Helpers.Enums
+{
+    public interface IItemStatusList { }
+    public class ItemStatusList : IItemStatusList { }
+}

@@ -1,0 +1,7 @@
+namespace Core.Helpers.General
+{
+    public interface IDependencyInjectionFactory
+    {
+        T GetService<T>();
+    }
+}

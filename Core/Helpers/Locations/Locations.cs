@@ -1,0 +1,5 @@
+namespace Core.Helpers.Locations
+{
+    public interface ILocationHelper { }
+    public class LocationHelper : ILocationHelper { }
+}

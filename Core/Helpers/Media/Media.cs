@@ -1,0 +1,7 @@
+namespace Core.Helpers.Media
+{
+    public interface IMediaHelper { }
+    public class MediaHelper : IMediaHelper { }
+    public interface ISharedMediaHelper { }
+    public class SharedMediaHelper : ISharedMediaHelper { }
+}

@@ -1,0 +1,4 @@
+namespace Core.Helpers.QueueAccess
+{
+    public interface IRabbitMqESConfig { }
+}

@@ -1,0 +1,7 @@
+namespace Core.Helpers.SystemServices
+{
+    public interface ISystemServicesHelper
+    {
+        void SetupLastResponseTimeUpdater(SystemServiceName systemServiceName);
+    }
+}

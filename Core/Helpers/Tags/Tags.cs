@@ -1,0 +1,6 @@
+namespace Сore.Helpers.Tags
+{
+    public interface ITagHelper { }
+    public class TagHelper : ITagHelper { }
+    public class TagViewModelConverter { }
+}

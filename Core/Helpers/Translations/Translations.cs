@@ -1,0 +1,5 @@
+namespace Core.Helpers.Translations
+{
+    public interface ITranslationsHelperBase { }
+    public class TranslationsHelperBase : ITranslationsHelperBase { }
+}

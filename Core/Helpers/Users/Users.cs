@@ -1,0 +1,5 @@
+namespace Core.Helpers.Users
+{
+    public interface IUserHelper { }
+    public class UserHelper : IUserHelper { }
+}

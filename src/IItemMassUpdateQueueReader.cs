@@ -1,0 +1,12 @@
+using Core.Helpers.QueueAccess;
+
+namespace ItemMassUpdateToESService
+{
+    public interface IItemMassUpdateQueueReader : IQueueReader
+    {
+    }
+
+    public interface IItemMassUpdateCustomFormQueueReader : IQueueReader
+    {
+    }
+}
