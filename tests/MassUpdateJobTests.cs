@@ -1,4 +1,5 @@
 using Core.Db.Models;
+using Core.Helpers.QueueAccess;
 using Microsoft.Extensions.DependencyInjection;
 using RabbitMQ.Client;
 using System;
@@ -30,7 +31,7 @@ namespace ItemMassUpdateToESService.Tests
             HostBuilderSetup.CreateHostBuilderAndDI(new string[0], Settings);
             mainEntry = DepInj.ServiceProvider.GetService<ItemMassUpdateMainEntry>();
             mainEntry.DoStart();
-            connection = new ConnectionFactory { HostName = Settings.RabbitMqHostName, Port = Settings.RabbitMqPort }.CreateConnection();
+            connection = Settings.CreateConnection();
             Channel = connection.CreateModel();
             Channel.QueueDeclare(Settings.RabbitMqWorkflowQueue, durable: true, exclusive: false, autoDelete: false);
             Elasticsearch = new HttpClient { BaseAddress = new Uri(Settings.ElasticSearchUri[0]) };
