@@ -29,9 +29,9 @@ namespace ItemMassUpdateToESService
 
         public void Start()
         {
-            // The one-second delay moves startup off the caller's thread; any exception in DoStart
-            // ends up in an unobserved task instead of reaching Start.
-            Task.Delay(1000).ContinueWith(task => DoStart());
+            // Start waits for the delayed DoStart, so that an exception in it reaches Start and the
+            // host reports the failed start.
+            Task.Delay(1000).ContinueWith(task => DoStart()).GetAwaiter().GetResult();
         }
 
         public void DoStart()

@@ -1,4 +1,5 @@
 using Core.Db.Models;
+using Core.Helpers.General;
 using Core.Helpers.QueueAccess;
 using Microsoft.Extensions.DependencyInjection;
 using RabbitMQ.Client;
@@ -104,6 +105,19 @@ namespace ItemMassUpdateToESService.Tests
             Assert.Contains("399", Encoding.UTF8.GetString(deadLetter.Body.Span));
             Thread.Sleep(500);
             Assert.Null(service.Channel.BasicGet(service.Settings.RabbitMqWorkflowQueue, true));
+        }
+
+        [Fact]
+        public void StartWithAMissingRegistration_ThrowsInsteadOfAppearingStarted()
+        {
+            var mainEntry = new ItemMassUpdateMainEntry(service.Settings, new EmptyDependencyInjectionFactory(), null);
+
+            Assert.Throws<NullReferenceException>(() => mainEntry.Start());
+        }
+
+        private class EmptyDependencyInjectionFactory : IDependencyInjectionFactory
+        {
+            public T GetService<T>() => default;
         }
 
         private static string Item(long id, string fields) => $"{{\"_id\":{{\"$numberLong\":\"{id}\"}},{fields}}}";
