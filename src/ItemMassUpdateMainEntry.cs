@@ -53,7 +53,7 @@ namespace ItemMassUpdateToESService
 
         public void Stop()
         {
-            // The null checks cover Stop being called before the delayed DoStart has run.
+            // The null checks cover Stop being called when DoStart has not run or has failed part-way.
             itemMassUpdateWorker?.Stop();
             itemMassUpdateCustomFieldsWorker?.Stop();
         }
