@@ -16,7 +16,6 @@ namespace Core.ESServices.Shared
     {
         private readonly IRabbitMqConfig rabbitMqConfig;
         private readonly ILogger<ServiceMainEntry> logger;
-        private readonly List<IModel> channels = new List<IModel>();
         private IConnection connection;
 
         public ServiceMainEntry(IRabbitMqConfig rabbitMqConfig, ILogger<ServiceMainEntry> logger)
@@ -37,7 +36,6 @@ namespace Core.ESServices.Shared
             for (var i = 0; i < numberOfSubscribers; i++)
             {
                 var channel = connection.CreateModel();
-                channels.Add(channel);
                 // One unacknowledged message per channel, so a reader never holds two at once.
                 channel.BasicQos(0, 1, false);
 
@@ -64,7 +62,7 @@ namespace Core.ESServices.Shared
 
         public void Stop()
         {
-            channels.ForEach(channel => channel.Close());
+            // Closing the connection closes every subscriber's channel with it.
             connection?.Close();
         }
     }
