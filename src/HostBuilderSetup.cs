@@ -5,7 +5,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System.IO;
 using System.Reflection;
-using Microsoft.Extensions.Hosting;
 
 namespace ItemMassUpdateToESService
 {

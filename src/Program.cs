@@ -1,4 +1,3 @@
-using ItemMassUpdateToESService;
 using Microsoft.Extensions.DependencyInjection;
 using Serilog;
 using System;
