@@ -120,9 +120,9 @@ namespace ItemMassUpdateToESService
     
                     // A partial update touches only FormData and FormDataCount, so other indexed
                     // item fields are left as they are.
-                    updates.Add(itemEs.UpdatePartialDocAsync(((BsonDocument)itemBson)["_id"].AsInt64, new { FormData = formData, FormDataCount = formData.Count }));
+                    updates.Add(itemEs.UpdatePartialDocAsync(itemBson["_id"].AsInt64, new { FormData = formData, FormDataCount = formData.Count }));
     
-                    itemIds.Add(((BsonDocument)itemBson)["_id"].AsInt64);
+                    itemIds.Add(itemBson["_id"].AsInt64);
                 }
     
                 // All index updates are started before any is awaited. If one fails, the workflow
