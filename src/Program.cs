@@ -45,8 +45,7 @@ namespace ItemMassUpdateToESService
             logger.Information(@"Tracker ItemMassUpdateToEs Service Halted...");
             // The enum is converted through its type code to get the underlying integer, which
             // becomes the process exit code.
-            var exitCodeValue = (int) Convert.ChangeType(exitCode, exitCode.GetTypeCode());
-            Environment.ExitCode = exitCodeValue;
+            Environment.ExitCode = (int) Convert.ChangeType(exitCode, exitCode.GetTypeCode());
         }
     }
 }
