@@ -32,7 +32,7 @@ namespace ItemMassUpdateToESService
             // is found when the service host starts the process elsewhere.
             var builder = new ConfigurationBuilder()
                    .SetBasePath(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location))
-                   .AddJsonFile($"appsettings.json", optional: false, reloadOnChange: true);
+                   .AddJsonFile("appsettings.json", optional: false, reloadOnChange: true);
             _configurationRoot = builder.Build();
         }
 
